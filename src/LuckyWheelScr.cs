@@ -1060,7 +1060,7 @@ namespace Mod.UI
             // Columns per row are estimated from the scroll width, never below 1, and rows round
             // up. With 30 cards and 3 per row that is 10 rows. The last row needs no scroll, so
             // the range is 9 * rowStep.
-            int colsPerRow = Math.max(1, (sW + 20) / stepX);
+            int colsPerRow = Math.Max(1, (sW + 20) / stepX);
             int totalRows = (int)System.Math.Ceiling((double)((float)cards.Length / (float)colsPerRow));
             int redundantRows = 1;
             int maxScroll = Math.Max(totalRows - redundantRows, 0) * rowStep;
