@@ -39,7 +39,7 @@ public class ItemTemplate
 /// </summary>
 public class ItemTemplates
 {
-    public static Dictionary<short, ItemTemplate> templates = new Dictionary<short, ItemTemplate>();
+    private static Dictionary<short, ItemTemplate> templates = new Dictionary<short, ItemTemplate>();
 
     public static void add(ItemTemplate t)
     {

@@ -30,7 +30,7 @@ public class Image
 
 public class mGraphics
 {
-    public TextWriter writer;
+    private TextWriter writer;
     public int tx, ty;
     public bool clip;
     private int clipX, clipY, clipW, clipH;

@@ -30,7 +30,7 @@ namespace Mod.CustomGraphics
         {
             this.x = x;
             this.y = y;
-            bool held = active || GameCanvas.isPointerDown && GameCanvas.isPointerHoldIn(x + g.tx, y + g.ty, w, h);
+            bool held = active || GameCanvas.isPointerDown && GameCanvas.isPointerHoldIn(x, y, w, h);
             Image image = held ? imgF : img;
             if (image != null)
             {
