@@ -62,15 +62,14 @@ public class Panel
 
 public class Command
 {
-    public string caption;
     public Action action;
     public Image img;
     public int x, y, w, h;
     public bool isPlaySoundButton, cmdClosePanel;
 
+    // The mod's commands carry no caption, only an image.
     public Command(string caption, Action action)
     {
-        this.caption = caption;
         this.action = action;
     }
 
