@@ -709,7 +709,6 @@ namespace Mod.UI
                 if (inventory[i] != null && inventory[i].template.id == idTicket)
                 {
                     numTicket += inventory[i].quantity;
-                    break;
                 }
             }
         }

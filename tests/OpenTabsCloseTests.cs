@@ -7,9 +7,11 @@ public class OpenTabsCloseTests : Screen
     [Fact]
     public void OpensWithTopBarTabsAndFirstTab()
     {
+        // The tickets held in two stacks are counted together.
         Char.myCharz().arrItemBag[2].quantity = 37;
+        Char.myCharz().arrItemBag[5] = new Item { template = ItemTemplates.get(Client.TICKET), quantity = 5 };
         string frame = paint();
-        Assert.Contains("text \"37\"", frame);
+        Assert.Contains("text \"42\"", frame);
         Assert.Contains("text \"1.250.000\"", frame);
         Assert.Contains("text \"Vòng quay Nổ Hũ\"", frame);
         Assert.Equal(5, count(frame, "image btnMenuBar"));
