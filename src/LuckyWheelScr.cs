@@ -411,7 +411,7 @@ namespace Mod.UI
                     int sx = panelX + 16 + navW + (W - navW - 24) / 2;
                     // Buttons sit under the grid but are capped 30 px above the panel bottom, so a
                     // tall grid cannot push them outside.
-                    int syBottom = System.Math.Min(gridY + gridH + 5, panelY + H - 30);
+                    int syBottom = Math.Min(gridY + gridH + 5, panelY + H - 30);
                     if (spinner.IsSpinning())
                     {
                         if (StopSpin != null) StopSpin.paint(g, sx - StopSpin.w / 2, syBottom);
@@ -933,7 +933,7 @@ namespace Mod.UI
                 {
                     for (int i = 0; i < pt.codes.Length; i++)
                     {
-                        if (System.String.Equals(pt.codes[i], code, System.StringComparison.OrdinalIgnoreCase))
+                        if (string.Equals(pt.codes[i], code, StringComparison.OrdinalIgnoreCase))
                         {
                             pt.codeUsed[i] = true;
                         }
@@ -1060,7 +1060,7 @@ namespace Mod.UI
             // up. With 30 cards and 3 per row that is 10 rows. The last row needs no scroll, so
             // the range is 9 * rowStep.
             int colsPerRow = Math.Max(1, (sW + 20) / stepX);
-            int totalRows = (int)System.Math.Ceiling((double)((float)cards.Length / (float)colsPerRow));
+            int totalRows = (int)Math.Ceiling((float)cards.Length / colsPerRow);
             int redundantRows = 1;
             int maxScroll = Math.Max(totalRows - redundantRows, 0) * rowStep;
             if (maxScroll < 0) maxScroll = 0;
