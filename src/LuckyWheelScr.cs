@@ -350,8 +350,6 @@ namespace Mod.UI
             // and never while closing.
             if (anim.isDone && !anim.closing)
             {
-                int n = navW + 32;
-
                 // Draw content of current tab
                 if (p.type == (int)LuckyType.LUCKY_GIFTCODE)
                 {
@@ -391,7 +389,7 @@ namespace Mod.UI
                     // by buildLoop.
                     if (!compact && ManagerUI.panel3 != null)
                     {
-                        int hx = panelX + n + 24 + 4;
+                        int hx = panelX + navW + 32 + 24 + 4;
                         int hy = panelY + 77;
                         g.drawImage(ManagerUI.panel3, hx, hy, 0);
                         mFont.bigNumber_yellow.drawString(g, mSystem.numberTostring2(p.number), hx + ManagerUI.panel3.getWidth() / 2 + 47, hy + ManagerUI.panel3.getHeight() / 2 + 10 + 7, mFont.LEFT);
@@ -493,8 +491,8 @@ namespace Mod.UI
                     {
                         // This uses return, not continue. A pointer outside the list, or a drag in
                         // progress, skips every card and also skips base.updateKey for this frame.
-                        if (scroll != null && !GameCanvas.isPointer(scroll.x, scroll.y, scroll.maxW, scroll.maxH)) return;
-                        if (scroll != null && scroll.pointerIsDowning) return;
+                        if (!GameCanvas.isPointer(scroll.x, scroll.y, scroll.maxW, scroll.maxH)) return;
+                        if (scroll.pointerIsDowning) return;
 
                         // Card buttons keep their unscrolled y, so the scroll offset is subtracted
                         // before testing against the visible band.
@@ -1055,16 +1053,13 @@ namespace Mod.UI
             int sy = startY - 6;
             int sW = W / 4 * 3 - 25;
             int sH = H - 45;
-            int rowStep = stepY;
             // Columns per row are estimated from the scroll width, never below 1, and rows round
             // up. With 30 cards and 3 per row that is 10 rows. The last row needs no scroll, so
-            // the range is 9 * rowStep.
+            // the range is 9 * stepY.
             int colsPerRow = Math.Max(1, (sW + 20) / stepX);
             int totalRows = (int)Math.Ceiling((float)cards.Length / colsPerRow);
-            int redundantRows = 1;
-            int maxScroll = Math.Max(totalRows - redundantRows, 0) * rowStep;
-            if (maxScroll < 0) maxScroll = 0;
-            scroll = new ScrollNew(sx, sy, sW, sH, rowStep, 0, maxScroll, true);
+            int maxScroll = Math.Max(totalRows - 1, 0) * stepY;
+            scroll = new ScrollNew(sx, sy, sW, sH, stepY, 0, maxScroll, true);
 
             return boxes;
         }
